@@ -203,7 +203,7 @@ namespace Welririx.MeterManagement.Water
 							dbOperativeCollection.Add( new IDOperativeByCommonID(
 								"MeterManagement.Water",
 								"ReadingReviewSetup.MeterType.Code",
-								ComparisonOperator.Equal,
+								ComparisonOperator.EqualTo,
 								lNewType) );
 
 							result += readingReviewSetup.Load(dbOperativeCollection);
@@ -218,7 +218,7 @@ namespace Welririx.MeterManagement.Water
 							result += new Result ( this , ResultCodesApplet.FAILOperation ,ResultSeverity.Error , "CreateClonedReviewSetup() failed in OnClickCloneSave()." );
 						}
 					}
-					else if (result.Code == ManageWMTRReadingReviewApplet.ResultCodesApplet.SetupForMeterTypeAlreadyExists)
+					else if (result.Code == ManageWMTRReadingReviewSetupApplet.ResultCodesApplet.SetupForMeterTypeAlreadyExists)
 					{
                         // Variable declarations.
                         string sMsgID = NullDefault.StringDefault;
@@ -226,7 +226,7 @@ namespace Welririx.MeterManagement.Water
                         string sTemp = NullDefault.StringDefault;
 
                         // Load local message id.
-                        sMsgID = ManageWMTRReadingReviewApplet.ResultCodesApplet.MeterTypeDuplicate_Str;
+                        sMsgID = ManageWMTRReadingReviewSetupApplet.ResultCodesApplet.MeterTypeDuplicate_Str;
                         result += Strings.LoadLocalString( ref sMsg, this, sMsgID );
 
                         // Set validation message.

@@ -75,6 +75,8 @@ namespace Welririx.MeterManagement.Water
             public const long NOTFOUNDControl = 3L;
             public static long ComponentIsNull = 0;
             public static long TreeStateIsNull = 2;
+            public const long SetupForMeterTypeAlreadyExists = 2014991L;
+            public const string MeterTypeDuplicate_Str = "ERRORMetertypeDuplicate";
         }
 
 		public ManageWMTRReadingReviewSetupApplet()

@@ -1,0 +1,3 @@
+<%@ Control Language="C#" Inherits="System.Web.UI.UserControl" %>
+<%@ Register TagPrefix="wx" Namespace="Welririx.UI.Web.Controls" Assembly="Welririx.Framework" %>
+<wx:HTMLComments id="htmlComments" runat="server" CommonID="ReadingReviewSetup.Comments" />
