@@ -1,4 +1,6 @@
+using System.Linq;
 using Welririx.MeterManagement.Water;
+using Welririx.UI.Web.Controls;
 using Xunit;
 
 namespace ReadingReviewTests
@@ -232,6 +234,8 @@ namespace ReadingReviewTests
 			Assert.IsType<ManageWMTRReadingReviewInformation>(l_objPane);
 			Assert.All(l_objPane.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly),
 				f => Assert.NotNull(f.GetValue(l_objPane)));
+			DropDownBox l_objProcesses = (DropDownBox)l_objBrowser.Host.Windows[0].FindControl("ddProcess4");
+			Assert.Equal(new[] { "Exceptions" }, l_objProcesses.Items.Select(i => i.Value));
 		}
 	}
 }
