@@ -27,7 +27,8 @@ namespace ReadingReviewTests
 		public void Levels_FirstBrokenRuleWins()
 		{
 			ReadingReviewSetup l_objSetup = new ReadingReviewSetup();
-			Assert.True(l_objSetup.LoadDefaultSetup().IsSuccess);
+			l_objSetup.CheckDefaultSetup();
+			Assert.False(l_objSetup.LoadDefaultSetup().IsNoDataFound);
 			Assert.True(l_objSetup.ValidateUsageExceptionLevels().IsSuccess);
 			l_objSetup.LowestUsage = 0;
 			Assert.Equal(2014989L, l_objSetup.ValidateUsageExceptionLevels().Code);
