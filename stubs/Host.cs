@@ -54,6 +54,7 @@ namespace Welririx.UI.Web
 		{
 			string[] l_arrWords = p_sLine.Trim().Split(new[] { ' ' }, 3);
 			VisualApplet l_objTop = Windows.LastOrDefault();
+			MethodInfo l_objHandler = l_objTop == null ? null : l_objTop.GetType().GetMethod(l_arrWords[0]);
 			if (l_objTop == null && l_arrWords[0] != "reply")
 				m_Out.WriteLine("No window is open.");
 			else if (l_arrWords[0] == "set" && l_arrWords.Length > 1)
@@ -91,9 +92,8 @@ namespace Welririx.UI.Web
 						+ (l_objWeb != null && !l_objWeb.Enabled ? " (disabled)" : "") + (l_objControl.Visible ? "" : " (hidden)"));
 				}
 			}
-			else if (l_objTop.GetType().GetMethod(l_arrWords[0]) != null)
+			else if (l_objHandler != null)
 			{
-				MethodInfo l_objHandler = l_objTop.GetType().GetMethod(l_arrWords[0]);
 				object[] l_arrArgs = l_objHandler.GetParameters().Length == 0 ? new object[0] : new object[] { new object[0] };
 				Request(() => (Result)l_objHandler.Invoke(l_objTop, l_arrArgs));
 			}
@@ -314,9 +314,7 @@ namespace Welririx.UI.Web
 			WebControl l_objWeb = p_Control as WebControl;
 			if (p_Control == null)
 				return;
-			if (p_sAttribute == "TextValue")
-				PutValue(p_Control, p_Value);
-			else if (p_sAttribute == "html")
+			if (p_sAttribute == "TextValue" || p_sAttribute == "html")
 				PutValue(p_Control, p_Value);
 			else if (p_sAttribute == "Visible")
 				p_Control.Visible = (bool)Reflect.ChangeType(p_Value, typeof(bool));
