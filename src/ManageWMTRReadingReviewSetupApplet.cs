@@ -695,6 +695,7 @@ namespace Welririx.MeterManagement.Water
 						l_objRRSetup.DaysBackForCurrentReading	= 0;
 						l_objRRSetup.CancelRereadResolutionCode.Code				= NullDefault.StringDefault;
 						l_objRRSetup.RereadRequestType.RequestTypeKey				= 1;
+						((IServiceRequest)CompList.GetByID(m_ServiceRequest)).RequestType.RequestTypeKey	= 1;
 						l_objRRSetup.UponCycleReadApproval.HandlerKey				= 1;
 						l_objRRSetup.UponAdditionalReadApproval.HandlerKey			= 1;
 						l_objRRSetup.MarkRereadAsCycle								= false;
@@ -810,7 +811,7 @@ namespace Welririx.MeterManagement.Water
 			if (keys != null  &&  keys.Length > 0)
 			{
 				// The lookup returns the request type code first. It is loaded into the
-				// ServiceRequest holder and only copied onto the setup on Save.
+				// ServiceRequest holder, shown in the box, and copied onto the setup on Save.
 				string l_sRequestType			= keys[0].ToString().Trim();
 
 				IServiceRequest l_objSR			= (IServiceRequest)CompList.GetByID(m_ServiceRequest);
@@ -819,6 +820,7 @@ namespace Welririx.MeterManagement.Water
 				{
 					l_objSR.RequestType.RequestType							= l_sRequestType;
 					l_reTemp												= l_objSR.RequestType.LoadByID();
+					SetControlValue("ebRequestType", l_sRequestType);
 				}
 				else
 				{
@@ -1125,6 +1127,11 @@ namespace Welririx.MeterManagement.Water
 						{
 							l_objEditBoxUC.Text		= l_objRRSetup.RereadRequestType.RequestType;
 						}
+						// The holder gets the setup's request type, so Save keeps it unless the box is changed.
+						IServiceRequest l_objSR		= (IServiceRequest)CompList.GetByID(m_ServiceRequest);
+						l_objSR.RequestType.RequestTypeKey		= l_objRRSetup.RereadRequestType.RequestTypeKey;
+						l_objSR.RequestType.RequestType			= l_objRRSetup.RereadRequestType.RequestType;
+						l_objSR.RequestType.RequestDescription	= l_objRRSetup.RereadRequestType.RequestDescription;
 
 						if (l_reTemp.IsSuccess)
 						{

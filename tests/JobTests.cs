@@ -181,14 +181,22 @@ namespace ReadingReviewTests
 		}
 
 		[Fact]
-		public void RequestType_LookupChoiceIsStoredOnSaveAndEmptyBoxClearsIt()
+		public void RequestType_LookupChoiceShowsAndStaysWithItsSetupAndEmptyBoxClearsIt()
 		{
 			Browser l_objBrowser = new Browser();
 			string l_sKey = l_objBrowser.Create(Browser.NewType());
 			Assert.Contains("CmdOpenPopup(Welririx.CRM.RequestTypeLookupApplet, RE)", l_objBrowser.Run("set ebRequestType RE", "OnRequestTypePopup"));
-			l_objBrowser.Run("reply REREAD", "set ebRequestType REREAD", "set ebCancelRereadResoultion CXL", "set ddDefaultAction1 REREAD", "OnClickSetupSave");
+			l_objBrowser.Run("reply REREAD");
+			Assert.Equal("REREAD", l_objBrowser.Shown("ebRequestType"));
+			l_objBrowser.Run("set ebCancelRereadResoultion CXL", "set ddDefaultAction1 REREAD", "OnClickSetupSave");
 			Assert.Equal(2, Browser.Stored(l_sKey).RereadRequestType.RequestTypeKey);
 			Assert.Equal("Meter re-read", Browser.Stored(l_sKey).RereadRequestType.RequestDescription);
+			// A setup created after the lookup gets none, and one picked in a page without a lookup keeps its own.
+			Assert.Equal(1, Browser.Stored(l_objBrowser.Create(Browser.NewType())).RereadRequestType.RequestTypeKey);
+			l_objBrowser = new Browser();
+			l_objBrowser.Open(l_sKey);
+			Assert.DoesNotContain("Request Type required.", l_objBrowser.Run("OnClickSetupSave"));
+			Assert.Equal(2, Browser.Stored(l_sKey).RereadRequestType.RequestTypeKey);
 
 			l_objBrowser.Run("set ddDefaultAction1 ACCEPT", "set ebRequestType", "OnClickSetupSave");
 			Assert.Equal(1, Browser.Stored(l_sKey).RereadRequestType.RequestTypeKey);
