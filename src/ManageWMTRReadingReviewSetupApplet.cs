@@ -437,14 +437,15 @@ namespace Welririx.MeterManagement.Water
 								}
 								else if (l_strAction == "Modify")
 								{
-									// The applet is marked clean before the modify, so the
-									// unsaved-changes state no longer applies once the save goes
-									// through.
-									this.IsClean			= true;
+									// The applet is marked clean only once the modify goes
+									// through, so a failed save keeps its unsaved changes.
 									l_reTemp				= l_reTemp + ModifyMeterType();
 
 									if (l_reTemp.IsSuccess)
+									{
+										this.IsClean			= true;
 										l_reTemp                =  l_reTemp + Page.AddCommand(new CmdSetInternalButtonDisabled("navSetupBar", "btnSave", true));
+									}
 								}
 							}
 							else
@@ -974,10 +975,12 @@ namespace Welririx.MeterManagement.Water
 				if (l_reTemp.IsSuccess)
 				{
 					// The default setup's pane is swapped in again so it shows "[default]" in a
-					// label and keeps the meter type box empty and disabled.
+					// label, keeps the meter type box empty and disabled, and shows its request
+					// type again, which the next Save would otherwise read as cleared.
 					if (l_objRRSetup.MeterType.Code.Trim().Length <= 0)
 					{
 						l_reTemp				= l_reTemp + SwapView("uccInformation", PagePath + "/" + m_WATER_READING_REVIEW_SETUP_INFOPage);
+						l_reTemp				= l_reTemp + SetControlValue(GetDecoratedName("ebRequestType"), l_objRRSetup.RereadRequestType.RequestType);
 						l_reTemp				= l_reTemp + Page.AddCommand(new CmdSetControlAttribute(GetDecoratedName("labelDefaultColors"), "Visible", false));
 						l_reTemp				= l_reTemp + Page.AddCommand(new CmdSetControlAttribute(GetDecoratedName(m_METERTYPEEditBox), "TextValue", NullDefault.StringDefault));
 						l_reTemp				= l_reTemp + SetControlValue(GetDecoratedName("lblDefault"), "[default]");

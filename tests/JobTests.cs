@@ -78,10 +78,13 @@ namespace ReadingReviewTests
 
 			string l_sDefaultKey = l_objBrowser.DefaultKey;
 			l_objBrowser.Open(l_sDefaultKey);
-			l_objBrowser.Run("set ebCurrentReadingPastDays 5", "OnClickSetupSave");
+			l_objBrowser.Run("OnRequestTypePopup", "reply CHECK", "set ebCurrentReadingPastDays 5", "OnClickSetupSave");
 			Assert.Equal("[default]", l_objBrowser.Shown("lblDefault"));
 			Assert.Equal(5, Browser.Stored(l_sDefaultKey).DaysBackForCurrentReading);
 			Assert.Equal("", Browser.Stored(l_sDefaultKey).MeterType.Code.Trim());
+			// A second save of the default, without the lookup, keeps its request type.
+			l_objBrowser.Run("set ebCurrentReadingPastDays 6", "OnClickSetupSave");
+			Assert.Equal(3, Browser.Stored(l_sDefaultKey).RereadRequestType.RequestTypeKey);
 		}
 
 		[Theory]
