@@ -66,8 +66,8 @@ namespace Welririx.MeterManagement.Water
 		private string m_DefaultSetupKey						= NullDefault.StringDefault;
 
         /// <summary>
-        /// Result codes raised by this applet itself, kept apart from the 20149xx codes returned by
-        /// the setup component.
+        /// Result codes raised by this applet itself, and the setup component's duplicate meter type
+        /// code with the id of its local string, which the clone applet reads too.
         /// </summary>
         public struct ResultCodesApplet
         {
@@ -75,7 +75,7 @@ namespace Welririx.MeterManagement.Water
             public const long NOTFOUNDControl = 3L;
             public static long ComponentIsNull = 0;
             public static long TreeStateIsNull = 2;
-            public const long SetupForMeterTypeAlreadyExists = 2014991L;
+            public const long SetupForMeterTypeAlreadyExists = ReadingReviewSetup.ResultCodes.SetupForMeterTypeAlreadyExists;
             public const string MeterTypeDuplicate_Str = "ERRORMetertypeDuplicate";
         }
 
@@ -415,11 +415,11 @@ namespace Welririx.MeterManagement.Water
 											l_reTemp		= l_reTemp + RenderMeterTypePane(l_objRRSetup.ReadingReviewSUKey);
 										}
 									}
-									else if (l_reTemp.Code == 2014991L)
+									else if (l_reTemp.Code == ResultCodesApplet.SetupForMeterTypeAlreadyExists)
 									{
 										string	l_strBadResult	= NullDefault.StringDefault;
 										string l_Message		= NullDefault.StringDefault;
-										l_strBadResult			= "ERRORMetertypeDuplicate";
+										l_strBadResult			= ResultCodesApplet.MeterTypeDuplicate_Str;
 										l_reTemp				= l_reTemp + Strings.LoadLocalString(ref l_Message, this, l_strBadResult);
 										//store the control ID which called the error for ManageApplet
 										string l_strControlId	= Converter.CastToString(GetControlValueContaining(GetDecoratedName(m_METERTYPEEditBox))).Trim() + " ";
@@ -427,7 +427,7 @@ namespace Welririx.MeterManagement.Water
 										l_reTemp				= DisplayMessage(l_Message, l_strBadResult, GetDecoratedName(m_METERTYPEEditBox));
 									}
 									else
-										if (l_reTemp.Code == 2014992L)
+										if (l_reTemp.Code == ReadingReviewSetup.ResultCodes.MeterTypeBlank)
 										{
 											string	l_strBadResult	= NullDefault.StringDefault;
 											string l_Message		= NullDefault.StringDefault;
@@ -475,47 +475,47 @@ namespace Welririx.MeterManagement.Water
 					{
 						switch (l_reTemp.Code)
 						{
-							case 2014992L:
+							case ReadingReviewSetup.ResultCodes.MeterTypeBlank:
 								l_strBadResult  = "ERRORMetertypeBlank";
 								l_reTemp        = DisplayMessage(l_Message, l_strBadResult, GetDecoratedName(m_METERTYPEEditBox));
 								break;
 
-							case 2014998L:
+							case ReadingReviewSetup.ResultCodes.HighNotAboveNormal:
 								l_strBadResult  = "ERRORHighUsage";
 								l_reTemp        = DisplayMessage(l_Message, l_strBadResult, GetDecoratedName("ebHighUsage"));
 								break;
 
-							case 2014997L:
+							case ReadingReviewSetup.ResultCodes.HigherNotAboveHigh:
 								l_strBadResult  = "ERRORHigherUsage";
 								l_reTemp        = DisplayMessage(l_Message, l_strBadResult, GetDecoratedName("ebHigherUsage"));
 								break;
 
-							case 2014996L:
+							case ReadingReviewSetup.ResultCodes.HighestNotAboveHigher:
 								l_strBadResult  = "ERRORHighestUsage";
                                 l_reTemp        = DisplayMessage(l_Message, l_strBadResult, GetDecoratedName("ebHighestUsage"));
 								break;
 
-							case 2014995L:
+							case ReadingReviewSetup.ResultCodes.NegativeLowestUsage:
 								l_strBadResult  = "ERRORLowestUsage";
 								l_reTemp        = DisplayMessage(l_Message, l_strBadResult, GetDecoratedName("ebLowestUsage"));
 								break;
 
-                            case 2014989L:
+                            case ReadingReviewSetup.ResultCodes.ZeroLowestUsage:
                                 l_strBadResult  = "ZEROLowestUsage";
                                 l_reTemp        = DisplayMessage(l_Message, l_strBadResult, GetDecoratedName("ebLowestUsage"));
                                 break;
 
-							case 2014994L:
+							case ReadingReviewSetup.ResultCodes.LowerNotAboveLowest:
 								l_strBadResult  = "ERRORLowerUsage";
                                 l_reTemp        = DisplayMessage(l_Message, l_strBadResult, GetDecoratedName("ebLowerUsage"));
 								break;
 
-							case 2014993L:
+							case ReadingReviewSetup.ResultCodes.LowNotAboveLower:
 								l_strBadResult  = "ERRORLowUsage";
                                 l_reTemp        = DisplayMessage(l_Message, l_strBadResult, GetDecoratedName("ebLowUsage"));
 								break;
 
-							case 2014990L:
+							case ReadingReviewSetup.ResultCodes.LowNotBelowNormal:
 								l_strBadResult  = "ERRORLowNormalUsage";
                                 l_reTemp        = DisplayMessage(l_Message, l_strBadResult, GetDecoratedName("ebLowUsage"));
 								break;
@@ -525,42 +525,42 @@ namespace Welririx.MeterManagement.Water
 					{
 						switch (l_reTemp.Code)
 						{
-							case 2014998L:
+							case ReadingReviewSetup.ResultCodes.HighNotAboveNormal:
 								l_strBadResult  = "ERRORHighUsage";
                                 l_reTemp        = DisplayMessage(l_Message, l_strBadResult, GetDecoratedName("ebHighUsage"));
 								break;
 
-							case 2014997L:
+							case ReadingReviewSetup.ResultCodes.HigherNotAboveHigh:
 								l_strBadResult  = "ERRORHigherUsage";
                                 l_reTemp        = DisplayMessage(l_Message, l_strBadResult, GetDecoratedName("ebHigherUsage"));
 								break;
 
-							case 2014996L:
+							case ReadingReviewSetup.ResultCodes.HighestNotAboveHigher:
 								l_strBadResult  = "ERRORHighestUsage";
                                 l_reTemp        = DisplayMessage(l_Message, l_strBadResult, GetDecoratedName("ebHighestUsage"));
 								break;
 
-							case 2014995L:
+							case ReadingReviewSetup.ResultCodes.NegativeLowestUsage:
 								l_strBadResult  = "ERRORLowestUsage";
                                 l_reTemp        = DisplayMessage(l_Message, l_strBadResult, GetDecoratedName("ebLowestUsage"));
 								break;
 
-                            case 2014989L:
+                            case ReadingReviewSetup.ResultCodes.ZeroLowestUsage:
                                 l_strBadResult  = "ZEROLowestUsage";
                                 l_reTemp        = DisplayMessage(l_Message, l_strBadResult, GetDecoratedName("ebLowestUsage"));
                                 break;
 
-							case 2014994L:
+							case ReadingReviewSetup.ResultCodes.LowerNotAboveLowest:
 								l_strBadResult  = "ERRORLowerUsage";
                                 l_reTemp        = DisplayMessage(l_Message, l_strBadResult, GetDecoratedName("ebLowerUsage"));
 								break;
 
-							case 2014993L:
+							case ReadingReviewSetup.ResultCodes.LowNotAboveLower:
 								l_strBadResult  = "ERRORLowUsage";
                                 l_reTemp        = DisplayMessage(l_Message, l_strBadResult, GetDecoratedName("ebLowUsage"));
 								break;
 
-							case 2014990L:
+							case ReadingReviewSetup.ResultCodes.LowNotBelowNormal:
 								l_strBadResult  = "ERRORLowNormalUsage";
                                 l_reTemp        = DisplayMessage(l_Message, l_strBadResult, GetDecoratedName("ebLowUsage"));
 								break;
