@@ -233,8 +233,7 @@ namespace Welririx.MeterManagement.Water
                         sTemp = Converter.CastToString( GetControlValueContaining(GetDecoratedName("ebNewMeterType")) ).Trim();
                         // The entered type and a space go in front of the loaded text; for "R2"
                         // the message becomes "R2 " followed by the local string.
-                        string sTemp1 = sTemp + " ";
-                        sMsg = sMsg.Insert(0, sTemp1);
+                        sMsg = sMsg.Insert(0, sTemp + " ");
                         // Plain assignment replaces the failed validation result, so the duplicate
                         // shows as a field message and not as an operation error.
                         result = DisplayMessage(sMsg, sMsgID, GetDecoratedName("ebNewMeterType"));						

@@ -135,7 +135,7 @@ namespace Welririx.MeterManagement.Water
 		private void InitializeComponent()
 		{
 			// hook up the event handlers.
-			((System.Web.UI.WebControls.TextBox) this.ebRequestType).TextChanged += new System.EventHandler (this.ebRequestType_TextChanged);
+			this.ebRequestType.TextChanged += new System.EventHandler (this.ebRequestType_TextChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}

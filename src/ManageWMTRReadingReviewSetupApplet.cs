@@ -115,12 +115,12 @@ namespace Welririx.MeterManagement.Water
 				// A component that fails to be created is left out of CompList, so every later
 				// GetByID on this key must handle null, and every handler does.
 				if (l_RRSetup != null)
-					CompList.Add(l_RRSetup as IComponent, m_READING_REVIEW_SETUP);
+					CompList.Add(l_RRSetup, m_READING_REVIEW_SETUP);
 
 				// instantiate ServiceRequest
 				IServiceRequest l_objServiceRequest = (IServiceRequest)NewComponent("Welririx.CRM.ServiceRequest", CurrentUser);
 				if (l_objServiceRequest != null)
-					CompList.Add(l_objServiceRequest as IComponent, m_ServiceRequest);
+					CompList.Add(l_objServiceRequest, m_ServiceRequest);
 			}
 			return l_reTemp;
 		}
@@ -355,7 +355,7 @@ namespace Welririx.MeterManagement.Water
 
 					// Tree node ids are strings; CastToInt turns the clicked id into the setup key
 					// that gets loaded.
-					int l_iSetupKey		= Converter.CastToInt(Converter.CastToString(l_objResultsTreeState.ActionNodeId));
+					int l_iSetupKey		= Converter.CastToInt(l_objResultsTreeState.ActionNodeId);
 					l_reTemp			= l_reTemp + RenderMeterTypePane(l_iSetupKey);
 				}
 			}
@@ -647,7 +647,7 @@ namespace Welririx.MeterManagement.Water
 			{
 				// The node the context menu was opened on becomes the setup key passed to the
 				// clone popup.
-				int l_iSetupKey	= Converter.CastToInt(Converter.CastToString(l_objResultsTreeState.ActionNodeId));
+				int l_iSetupKey	= Converter.CastToInt(l_objResultsTreeState.ActionNodeId);
 				l_reTemp		= l_reTemp + CallChildApplet("Welririx.MeterManagement.Water.ManageWMTRReadingReviewCloneApplet", 
 					new EventDelegate(OnSelectSetupClonePopupClose), l_iSetupKey);
 			}
@@ -668,7 +668,6 @@ namespace Welririx.MeterManagement.Water
 			{
 				if (Converter.CastToString(arrInfo[0]).Equals("Refresh"))
 				{
-					string l_strMeterType = Converter.CastToString(arrInfo[1]);
 					l_reTemp			= l_reTemp + RenderMeterTypeNodes();
 					l_reTemp			= l_reTemp + RenderMeterTypePane(Converter.CastToInt(arrInfo[1]));
 				}
@@ -764,7 +763,7 @@ namespace Welririx.MeterManagement.Water
 						{
 							// The node the context menu was opened on gives the key to delete, not
 							// the setup being edited.
-							int	l_iSetupKey					= Converter.CastToInt(Converter.CastToString(l_objResultsTreeState.ActionNodeId));
+							int	l_iSetupKey					= Converter.CastToInt(l_objResultsTreeState.ActionNodeId);
 							l_reTemp						= l_reTemp + l_objRRSetup.DeleteReadingReviewSetup(l_iSetupKey);
 
 							if (l_reTemp.IsSuccess)
@@ -893,7 +892,6 @@ namespace Welririx.MeterManagement.Water
 				l_reTemp						= l_reTemp + l_objRRSetup.ValidateMeterType();
 				if (l_reTemp.IsSuccess)
 				{
-					string l_sMeterType			= l_objRRSetup.MeterType.Code;
 					l_reTemp					= l_reTemp + l_objRRSetup.CreateReadingReviewSetup();
 				}
 			}
@@ -1266,7 +1264,7 @@ namespace Welririx.MeterManagement.Water
 							}
 							else if (c is TextTemplate)
 							{
-								((Control)(c)).Visible = false;
+								c.Visible = false;
 							}
 						}
 					}
@@ -1606,7 +1604,7 @@ namespace Welririx.MeterManagement.Water
             Result l_Result = l_objEventHandlerCollection.Load(l_objDBOperativeCollection);
             if (l_Result.IsSuccess && l_objEventHandlerCollection.List.Count > 0)
             {
-                l_sHandlerKey = ((IEventHandler)l_objEventHandlerCollection[0]).HandlerKey;
+                l_sHandlerKey = l_objEventHandlerCollection[0].HandlerKey;
             }
             return l_sHandlerKey;
         }
