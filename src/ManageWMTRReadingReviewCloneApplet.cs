@@ -223,17 +223,17 @@ namespace Welririx.MeterManagement.Water
                         // Variable declarations.
                         string sMsgID = NullDefault.StringDefault;
                         string sMsg = NullDefault.StringDefault;
-                        string sTemp = NullDefault.StringDefault;
+                        string sNewMeterType = NullDefault.StringDefault;
 
                         // Load local message id.
                         sMsgID = ManageWMTRReadingReviewSetupApplet.ResultCodesApplet.MeterTypeDuplicate_Str;
                         result += Strings.LoadLocalString( ref sMsg, this, sMsgID );
 
                         // Set validation message.
-                        sTemp = Converter.CastToString( GetControlValueContaining(GetDecoratedName("ebNewMeterType")) ).Trim();
+                        sNewMeterType = Converter.CastToString( GetControlValueContaining(GetDecoratedName("ebNewMeterType")) ).Trim();
                         // The entered type and a space go in front of the loaded text; for "R2"
                         // the message becomes "R2 " followed by the local string.
-                        sMsg = sMsg.Insert(0, sTemp + " ");
+                        sMsg = sMsg.Insert(0, sNewMeterType + " ");
                         // Plain assignment replaces the failed validation result, so the duplicate
                         // shows as a field message and not as an operation error.
                         result = DisplayMessage(sMsg, sMsgID, GetDecoratedName("ebNewMeterType"));						

@@ -266,7 +266,7 @@ namespace Welririx.MeterManagement.Water
 				if (l_reTemp.IsSuccess)
 				{
 					// Retain the Selected Meter Type from state
-					TreeSelectionState		l_trScrollerState	= new TreeSelectionState();
+					TreeSelectionState		l_trSelectionState	= new TreeSelectionState();
 					// Gives the tree its selection back after a postback, so the node being edited
 					// stays highlighted. With "Create" nothing is selected, since the new setup
 					// has no node yet.
@@ -274,14 +274,14 @@ namespace Welririx.MeterManagement.Water
 					{
 						if (Converter.CastToString(GetStateValue("Action")) != "Create")
 						{
-							l_trScrollerState.SelectedNodeIds.Add(Converter.CastToString(l_objRRSetup.ReadingReviewSUKey));
+							l_trSelectionState.SelectedNodeIds.Add(Converter.CastToString(l_objRRSetup.ReadingReviewSUKey));
 						}
 						else if (Converter.CastToString(GetStateValue("Action")) == "Modify")
 						{
-							l_trScrollerState.SelectedNodeIds.Add(Converter.CastToString(l_objRRSetup.ReadingReviewSUKey));
+							l_trSelectionState.SelectedNodeIds.Add(Converter.CastToString(l_objRRSetup.ReadingReviewSUKey));
 						}
 					}
-					l_reTemp = l_reTemp + SetControlValue(GetDecoratedName("trWaterMeterTypes"), l_trScrollerState);
+					l_reTemp = l_reTemp + SetControlValue(GetDecoratedName("trWaterMeterTypes"), l_trSelectionState);
 				}
 
 			}
@@ -294,14 +294,14 @@ namespace Welririx.MeterManagement.Water
 			Result l_reTemp = Result.Success;
 			// The comments link works as a toggle: its current caption decides whether the
 			// comments control gets shown or hidden.
-			object l_objVALUE	= GetControlValueContaining(m_ADDVIEWCOMMENTSLabel);
+			object l_objLabelValue	= GetControlValueContaining(m_ADDVIEWCOMMENTSLabel);
 			string l_sLabel		= NullDefault.StringDefault;
-			if (l_sLabel != null)
-				l_sLabel	= Converter.CastToString(l_objVALUE);
-			object l_objVALUE2					= GetStateValue(m_SVUCCDecoratorId);
+			if (l_objLabelValue != null)
+				l_sLabel	= Converter.CastToString(l_objLabelValue);
+			object l_objDecoratorValue					= GetStateValue(m_SVUCCDecoratorId);
 			string l_sDecoratorID				= NullDefault.StringDefault;
-			if (l_objVALUE2 != null)
-				l_sDecoratorID	= Converter.CastToString(l_objVALUE2);
+			if (l_objDecoratorValue != null)
+				l_sDecoratorID	= Converter.CastToString(l_objDecoratorValue);
 
 
 			// "Hide Comments" means the comments are open, so the blank control is swapped in and
@@ -310,10 +310,10 @@ namespace Welririx.MeterManagement.Water
 			if (l_sLabel.Equals("Hide Comments")) //then clear the user control and switch the label back
 			{
 
-				object l_objVALUE3				= GetStateValue("Action");
+				object l_objActionValue				= GetStateValue("Action");
 				string l_sAction				= NullDefault.StringDefault;
-				if (l_objVALUE3 != null)
-					l_sAction					= Converter.CastToString(l_objVALUE3);
+				if (l_objActionValue != null)
+					l_sAction					= Converter.CastToString(l_objActionValue);
 				if (l_sAction.Equals("Create"))
 				{
 					l_reTemp	= l_reTemp + SetControlValueContaining(m_ADDVIEWCOMMENTSLabel, "Add Comments");
@@ -339,12 +339,12 @@ namespace Welririx.MeterManagement.Water
 		public Result OnClickSetupNode()
 		{
 			Result l_reTemp							= Result.Success;
-			TreeSelectionState	l_objResultsTreeState	= GetControlValue("trWaterMeterTypes") as TreeSelectionState;
-			if (l_objResultsTreeState != null)
+			TreeSelectionState	l_objTreeState	= GetControlValue("trWaterMeterTypes") as TreeSelectionState;
+			if (l_objTreeState != null)
 			{
 				// Clicking the root clears the pane and disables Save. Any other node id has to
 				// parse as a setup key.
-				if (l_objResultsTreeState.ActionNodeId == m_NODE_TYPE_ROOT)
+				if (l_objTreeState.ActionNodeId == m_NODE_TYPE_ROOT)
 				{
 					l_reTemp	= l_reTemp + Page.AddCommand(new CmdSetInternalButtonDisabled("navSetupBar", "btnSave", true));
 					l_reTemp	= l_reTemp + SwapBlankMeterTypePane();
@@ -355,7 +355,7 @@ namespace Welririx.MeterManagement.Water
 
 					// Tree node ids are strings; CastToInt turns the clicked id into the setup key
 					// that gets loaded.
-					int l_iSetupKey		= Converter.CastToInt(l_objResultsTreeState.ActionNodeId);
+					int l_iSetupKey		= Converter.CastToInt(l_objTreeState.ActionNodeId);
 					l_reTemp			= l_reTemp + RenderMeterTypePane(l_iSetupKey);
 				}
 			}
@@ -421,9 +421,9 @@ namespace Welririx.MeterManagement.Water
 										string l_Message		= NullDefault.StringDefault;
 										l_strBadResult			= ResultCodesApplet.MeterTypeDuplicate_Str;
 										l_reTemp				= l_reTemp + Strings.LoadLocalString(ref l_Message, this, l_strBadResult);
-										//store the control ID which called the error for ManageApplet
-										string l_strControlId	= Converter.CastToString(GetControlValueContaining(GetDecoratedName(m_METERTYPEEditBox))).Trim() + " ";
-										l_Message				= l_Message.Insert(0, l_strControlId);
+										// the meter type entered goes in front of the message
+										string l_strMeterType	= Converter.CastToString(GetControlValueContaining(GetDecoratedName(m_METERTYPEEditBox))).Trim() + " ";
+										l_Message				= l_Message.Insert(0, l_strMeterType);
 										l_reTemp				= DisplayMessage(l_Message, l_strBadResult, GetDecoratedName(m_METERTYPEEditBox));
 									}
 									else
@@ -642,12 +642,12 @@ namespace Welririx.MeterManagement.Water
 		{
 			Result l_reTemp						= Result.Success;
 			
-			TreeSelectionState	l_objResultsTreeState	= GetControlValue("trWaterMeterTypes") as TreeSelectionState;
-			if (l_objResultsTreeState != null)
+			TreeSelectionState	l_objTreeState	= GetControlValue("trWaterMeterTypes") as TreeSelectionState;
+			if (l_objTreeState != null)
 			{
 				// The node the context menu was opened on becomes the setup key passed to the
 				// clone popup.
-				int l_iSetupKey	= Converter.CastToInt(l_objResultsTreeState.ActionNodeId);
+				int l_iSetupKey	= Converter.CastToInt(l_objTreeState.ActionNodeId);
 				l_reTemp		= l_reTemp + CallChildApplet("Welririx.MeterManagement.Water.ManageWMTRReadingReviewCloneApplet", 
 					new EventDelegate(OnSelectSetupClonePopupClose), l_iSetupKey);
 			}
@@ -755,15 +755,15 @@ namespace Welririx.MeterManagement.Water
 				// success without doing anything.
 				if (Converter.CastToString(p_DeleteYesNo[0]).Equals("Yes"))
 				{
-					TreeSelectionState l_objResultsTreeState	= GetControlValue("trWaterMeterTypes") as TreeSelectionState;
-					if (l_objResultsTreeState != null)
+					TreeSelectionState l_objTreeState	= GetControlValue("trWaterMeterTypes") as TreeSelectionState;
+					if (l_objTreeState != null)
 					{
 						IReadingReviewSetup l_objRRSetup	= CompList.GetByID(m_READING_REVIEW_SETUP) as IReadingReviewSetup;
 						if (l_objRRSetup != null)
 						{
 							// The node the context menu was opened on gives the key to delete, not
 							// the setup being edited.
-							int	l_iSetupKey					= Converter.CastToInt(l_objResultsTreeState.ActionNodeId);
+							int	l_iSetupKey					= Converter.CastToInt(l_objTreeState.ActionNodeId);
 							l_reTemp						= l_reTemp + l_objRRSetup.DeleteReadingReviewSetup(l_iSetupKey);
 
 							if (l_reTemp.IsSuccess)
@@ -1342,8 +1342,8 @@ namespace Welririx.MeterManagement.Water
 			// found are skipped.
 			for (int i = 1; i<=10;i++)
 			{
-				string param = "ddProcess" + Converter.CastToString(i) ;
-				DropDownBox ddProcess = (DropDownBox)FindControl(GetDecoratedName(param) );
+				string l_sControlId = "ddProcess" + Converter.CastToString(i) ;
+				DropDownBox ddProcess = (DropDownBox)FindControl(GetDecoratedName(l_sControlId) );
 				if (ddProcess != null)
 				{
 					l_reTemp	= l_reTemp + FillProcessList(ddProcess);
@@ -1362,15 +1362,15 @@ namespace Welririx.MeterManagement.Water
 			{
 				// The items come from the enum type of ZeroUsageProcess; "None" is left out and
 				// "Exceptions" is selected first.
-				Type l_objTypeNames = l_objRRSetup.ZeroUsageProcess.GetType(); 
+				Type l_objProcessType = l_objRRSetup.ZeroUsageProcess.GetType(); 
 				// i walks Enum.GetValues in step with Enum.GetNames, which return the same order,
 				// so each item pairs a name with its own value, including after "None" is skipped.
 				int i=NullDefault.IntDefault;
-				foreach (string l_sProcessNames in Enum.GetNames(l_objTypeNames)) 
+				foreach (string l_sProcessName in Enum.GetNames(l_objProcessType)) 
 				{
-					if (Converter.CastToString(Enum.Parse(l_objTypeNames, l_sProcessNames)) != "None")
+					if (Converter.CastToString(Enum.Parse(l_objProcessType, l_sProcessName)) != "None")
 					{
-						ddProcessList.Items.Add(new DropDownItem(l_sProcessNames, Converter.CastToString(Enum.GetValues(l_objTypeNames).GetValue(i))));
+						ddProcessList.Items.Add(new DropDownItem(l_sProcessName, Converter.CastToString(Enum.GetValues(l_objProcessType).GetValue(i))));
 					}
 					i++;
 				}
@@ -1378,7 +1378,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			return l_reTemp;
 		}
-		private Result SetRequestTypeAndFormula(IReadingReviewSetup p_Read)
+		private Result SetRequestTypeAndFormula(IReadingReviewSetup p_objReadingReviewSetup)
 		{
 			Result		l_reTemp				= Result.Success;
 
@@ -1390,13 +1390,13 @@ namespace Welririx.MeterManagement.Water
 				// box in the browser also clears the stored formula.
 				if (Converter.CastToString(GetControlValue(GetDecoratedName("ebformulaAdditionalRead"))) == NullDefault.StringDefault)
 				{
-					p_Read.UponAdditionalReadApproval.HandlerKey = 1;
-					p_Read.UponAdditionalReadApproval.HandlerDisplayName = NullDefault.StringDefault;
+					p_objReadingReviewSetup.UponAdditionalReadApproval.HandlerKey = 1;
+					p_objReadingReviewSetup.UponAdditionalReadApproval.HandlerDisplayName = NullDefault.StringDefault;
 				}
 				if (Converter.CastToString(GetControlValue(GetDecoratedName("ebformulaCycleRead"))) == NullDefault.StringDefault)
 				{
-					p_Read.UponCycleReadApproval.HandlerKey = 1;
-					p_Read.UponCycleReadApproval.HandlerDisplayName = NullDefault.StringDefault;
+					p_objReadingReviewSetup.UponCycleReadApproval.HandlerKey = 1;
+					p_objReadingReviewSetup.UponCycleReadApproval.HandlerDisplayName = NullDefault.StringDefault;
 				}
 				object l_objValue					= GetControlValueContaining("ebRequestType");
 				if (l_objValue != null)
@@ -1413,15 +1413,15 @@ namespace Welririx.MeterManagement.Water
 				// description, which ValidateRequestType treats as missing.
 				if (objSR.RequestType.RequestTypeKey == 1)
 				{
-					p_Read.RereadRequestType.RequestTypeKey				= 1;
-					p_Read.RereadRequestType.RequestType				= NullDefault.StringDefault;
-					p_Read.RereadRequestType.RequestDescription			= NullDefault.StringDefault;
+					p_objReadingReviewSetup.RereadRequestType.RequestTypeKey				= 1;
+					p_objReadingReviewSetup.RereadRequestType.RequestType				= NullDefault.StringDefault;
+					p_objReadingReviewSetup.RereadRequestType.RequestDescription			= NullDefault.StringDefault;
 				}
 				else
 				{
-					p_Read.RereadRequestType.RequestTypeKey				= objSR.RequestType.RequestTypeKey;
-					p_Read.RereadRequestType.RequestType				= objSR.RequestType.RequestType;
-					p_Read.RereadRequestType.RequestDescription			= objSR.RequestType.RequestDescription;
+					p_objReadingReviewSetup.RereadRequestType.RequestTypeKey				= objSR.RequestType.RequestTypeKey;
+					p_objReadingReviewSetup.RereadRequestType.RequestType				= objSR.RequestType.RequestType;
+					p_objReadingReviewSetup.RereadRequestType.RequestDescription			= objSR.RequestType.RequestDescription;
 				}
 			}
 			else
@@ -1594,7 +1594,7 @@ namespace Welririx.MeterManagement.Water
         /// </summary>
         private int GetHandlerKey(string displayName)
         {
-            int l_sHandlerKey = 0;
+            int l_iHandlerKey = 0;
 
             IEventHandlerCollection l_objEventHandlerCollection = NewComponent("Welririx.Core.EventHandlerCollection") as IEventHandlerCollection;
             DBOperativeCollection l_objDBOperativeCollection = new DBOperativeCollection();
@@ -1604,9 +1604,9 @@ namespace Welririx.MeterManagement.Water
             Result l_Result = l_objEventHandlerCollection.Load(l_objDBOperativeCollection);
             if (l_Result.IsSuccess && l_objEventHandlerCollection.List.Count > 0)
             {
-                l_sHandlerKey = l_objEventHandlerCollection[0].HandlerKey;
+                l_iHandlerKey = l_objEventHandlerCollection[0].HandlerKey;
             }
-            return l_sHandlerKey;
+            return l_iHandlerKey;
         }
 
 
