@@ -5,8 +5,8 @@ using Xunit;
 namespace ReadingReviewTests
 {
 	/// <summary>
-	/// The rules the jobs rest on: results, the setup component's checks and store, access, and
-	/// the popup callbacks.
+	/// The rules the setup page rests on: results, the setup component's checks and store,
+	/// access, and the popup callbacks.
 	/// </summary>
 	public class RuleTests
 	{

@@ -6,9 +6,9 @@ using Xunit;
 namespace ReadingReviewTests
 {
 	/// <summary>
-	/// One test a job of the setup page, driven as the start drives it.
+	/// What a user does on the setup page, a test each, driven as the start drives it.
 	/// </summary>
-	public class JobTests
+	public class SetupPageTests
 	{
 		[Fact]
 		public void OpenPage_ListsSetupsAToZThenDefaultWithTheirMenus()
